@@ -90,6 +90,50 @@ CREATE TABLE ZZLIVE (
     LOGON_LANG TEXT NOT NULL DEFAULT ''
 );
 
+-- Captions of the screens' labels
+CREATE TABLE ZZCAPTION (
+    UID_CODE TEXT NOT NULL,
+    LABEL_ID TEXT NOT NULL,
+    CAPTION TEXT NOT NULL,
+    PRIMARY KEY (UID_CODE, LABEL_ID)
+);
+
+-- Buttons of the button sets: shown in the view statuses of VIEW_STATUS_CODE, for a record of DATA_STATUS_CODE ('' for any)
+CREATE TABLE ZZBTNS (
+    BTNS_CODE TEXT NOT NULL,
+    ORDINAL INTEGER NOT NULL,
+    BTN_CLASS_CODE TEXT NOT NULL DEFAULT '',
+    CAPTION TEXT NOT NULL,
+    EVENT_ARGS TEXT NOT NULL,
+    EVENT_STATUS TEXT NOT NULL,
+    VIEW_STATUS_CODE TEXT NOT NULL,
+    DATA_STATUS_CODE TEXT NOT NULL DEFAULT '',
+    PRIMARY KEY (BTNS_CODE, ORDINAL)
+);
+
+-- Custom fields of a screen (CDF_TP_CODE: D date, L check box, N number, else text)
+CREATE TABLE ZZCDF (
+    UID_CODE TEXT NOT NULL,
+    CDF_CODE TEXT NOT NULL,
+    CDF_TP_CODE TEXT NOT NULL DEFAULT '',
+    CDF_LENGTH INTEGER NOT NULL DEFAULT 0,
+    DECIMAL_POINT INTEGER NOT NULL DEFAULT 0,
+    STATUS_CODE TEXT NOT NULL DEFAULT 'ADDNEW,UPDATE',
+    COLUMN_NULLABLE TEXT NOT NULL DEFAULT 'YES',
+    LABEL_ID TEXT NOT NULL DEFAULT '',
+    CDF_NAME01 TEXT NOT NULL DEFAULT '',
+    ORDINAL INTEGER NOT NULL DEFAULT 0,
+    PRIMARY KEY (UID_CODE, CDF_CODE)
+);
+
+-- Dependent fields: NAME is cleared when DEPEND_NAME changes
+CREATE TABLE ZZDEPEND (
+    UID_CODE TEXT NOT NULL,
+    NAME TEXT NOT NULL,
+    DEPEND_NAME TEXT NOT NULL,
+    PRIMARY KEY (UID_CODE, NAME)
+);
+
 INSERT INTO ZNDEPTBM (DEPT_CODE, DEPT_NAME01, DEPT_DIR, DEPT_TEL, DEPT_RMKS, ZADD_DATE, ZADD_USER, ZSECURITY_CODE1, ZSECURITY_RIGHT) VALUES
     ('D100', 'Management', 'Chen', '02-2700-0100', 'Head office', '2026-01-05 09:00:00', 'ADMIN', '', 50),
     ('D200', 'Sales', 'Lin', '02-2700-0200', '', '2026-01-05 09:00:00', 'ADMIN', 'SALES', 50),
@@ -133,3 +177,36 @@ INSERT INTO ZZUSQL_COLUMN (USQL_CODE, ORDINAL, NAME, TABLE_NAME, COLUMN_NAME) VA
 INSERT INTO ZZLIVE (LIVE_BLOCK, LOGON_ID, LOGON_LANG) VALUES
     ('LB-ADMIN', 'ADMIN', 'en'),
     ('LB-CLERK', 'CLERK', 'en');
+
+INSERT INTO ZZCAPTION (UID_CODE, LABEL_ID, CAPTION) VALUES
+    ('UID02128A', 'lbl_UID02128A', '事業部主檔'),
+    ('UID02128A', 'lbl_DEPT_CODE', 'Department code'),
+    ('UID02128A', 'lbl_DEPT_NAME01', 'Department name'),
+    ('UID02128A', 'lbl_DEPT_DIR', 'Director'),
+    ('UID02128A', 'lbl_DEPT_TEL', 'Telephone'),
+    ('UID02128A', 'lbl_DEPT_RMKS', 'Remarks'),
+    ('UID02128A', 'lbl_ZZLOOKUP_ANY_COLUMN', 'Any column'),
+    ('UID02128A', 'lbl_USECURITY_CODE1', 'Security code 1'),
+    ('UID02128A', 'lbl_USECURITY_CODE2', 'Security code 2'),
+    ('UID02128A', 'lbl_USECURITY_CODE3', 'Security code 3'),
+    ('UID02128A', 'lbl_USECURITY_CODE4', 'Security code 4'),
+    ('UID02128A', 'lbl_USECURITY_CODE5', 'Security code 5'),
+    ('UID02128A', 'lbl_USECURITY_CODE6', 'Security code 6'),
+    ('UID02128A', 'lbl_USECURITY_RIGHT', 'Security right'),
+    ('UID02128A', 'lbl_USTAGE_CODE', 'Stage'),
+    ('UID02128A', 'lbl_UZADD_DATE', 'Added on'),
+    ('UID02128A', 'lbl_UZADD_USER', 'Added by'),
+    ('UID02128A', 'lbl_UZCHG_DATE', 'Changed on'),
+    ('UID02128A', 'lbl_UZCHG_USER', 'Changed by'),
+    ('UID02128A', 'lbl_XUID_CODE', 'Screen');
+
+INSERT INTO ZZBTNS (BTNS_CODE, ORDINAL, BTN_CLASS_CODE, CAPTION, EVENT_ARGS, EVENT_STATUS, VIEW_STATUS_CODE, DATA_STATUS_CODE) VALUES
+    ('BASIC', 1, 'BASIC', 'First', 'RETRIEVE:FIRST', 'VIEW', 'VIEW', ''),
+    ('BASIC', 2, 'BASIC', 'Previous', 'RETRIEVE:PREV', 'VIEW', 'VIEW', ''),
+    ('BASIC', 3, 'BASIC', 'Next', 'RETRIEVE:NEXT', 'VIEW', 'VIEW', ''),
+    ('BASIC', 4, 'BASIC', 'Last', 'RETRIEVE:LAST', 'VIEW', 'VIEW', ''),
+    ('BASIC', 5, 'BASIC', 'Add', 'DEFAULT', 'ADDNEW', 'VIEW', ''),
+    ('BASIC', 6, 'BASIC', 'Edit', 'RETRIEVE', 'UPDATE', 'VIEW', 'Verified'),
+    ('BASIC', 7, 'BASIC', 'Delete', 'DELETE', 'VIEW', 'VIEW', 'Verified'),
+    ('BASIC', 8, 'BASIC', 'Save', 'SAVE', 'VIEW', 'ADDNEW,UPDATE', ''),
+    ('BASIC', 9, 'BASIC', 'Cancel', 'RETRIEVE:CANCEL', 'VIEW', 'ADDNEW,UPDATE', '');

@@ -2,6 +2,8 @@ using System;
 using System.Configuration;
 using System.Data.Common;
 using System.IO;
+using System.Reflection;
+using System.Web;
 
 using Dot.StreamObject;
 using Ixlelin.Framework;
@@ -18,9 +20,17 @@ namespace Ixlelin.Tests
     {
         private static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory;
 
+        /// <summary>
+        /// The test assembly's config; System.Web puts its own config system in on first use, which outside a hosted site reads none, so this one is put back
+        /// </summary>
         static TestDatabase()
         {
             AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", Path.Combine(Folder, "Ixlelin.Tests.dll.config"));
+            ZZGeneral.DbName();
+            FieldInfo oField = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+            object oConfigSystem = oField.GetValue(null);
+            new HttpRequest("", "http://127.0.0.1/", "");
+            oField.SetValue(null, oConfigSystem);
         }
 
         public static void Create()

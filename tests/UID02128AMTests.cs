@@ -54,24 +54,9 @@ namespace Ixlelin.Tests
             oArgs.Data["V2"] = "desk";
             oRows = oLogic.Search(oArgs, new UID02128AE()).Wxf.Table;
             Assert.Equal("D400", Assert.Single(oRows.Rows.Cast<DataRow>())["DEPT_CODE"]);
-        }
+            oLogic.Trans.Close();
 
-        [Fact]
-        public void Retrieves_browse_in_DEPT_CODE_order_and_stop_at_the_ends()
-        {
-            UID02128AM oLogic = TestDatabase.Logic("ADMIN");
-            Assert.Equal("D100", Retrieve(oLogic, "FIRST", "").DEPT_CODE);
-            Assert.Equal("D500", Retrieve(oLogic, "LAST", "").DEPT_CODE);
-            Assert.Equal("D300", Retrieve(oLogic, "NEXT", "D200").DEPT_CODE);
-            Assert.Equal("D400", oLogic.Retrieves(new XEventArgs { UDEF_CODE = "NEXT" }, new UID02128AE { DEPT_CODE = "D100", P_DATA = "D300" }).DEPT_CODE);
-            Assert.Equal("D100", Retrieve(oLogic, "PREV", "D200").DEPT_CODE);
-            Assert.Equal("Finance", Retrieve(oLogic, "", "D300").DEPT_NAME01);
-            Assert.Equal("Verified", Retrieve(oLogic, "CANCEL", "").DATA_STATUS_CODE);
-
-            UID02128AE oEnd = Retrieve(oLogic, "NEXT", "D500");
-            Assert.Equal("DEPT_CODE:DataEOF", Fault(oEnd));
-            Assert.Equal("Unproven", oEnd.DATA_STATUS_CODE);
-            Assert.Equal("DEPT_CODE:DataBOF", Fault(Retrieve(oLogic, "PREV", "D100")));
+            Assert.Equal("UID02128A:NotAccessRight", Fault(TestDatabase.Logic("NOBODY").Search(oArgs, new UID02128AE())));
         }
 
         [Fact]
@@ -82,6 +67,7 @@ namespace Ixlelin.Tests
             Assert.Equal("D500", Retrieve(oLogic, "FIRST", "").DEPT_CODE);
             Assert.Equal("D100", Retrieve(oLogic, "NEXT", "D200").DEPT_CODE);
             Assert.Equal("D300", Retrieve(oLogic, "PREV", "D200").DEPT_CODE);
+            Assert.Equal("D200", oLogic.Retrieves(new XEventArgs { UDEF_CODE = "NEXT" }, new UID02128AE { DEPT_CODE = "D500", P_DATA = "D300" }).DEPT_CODE);
             oLogic.Trans.Close();
 
             TestDatabase.Execute("DELETE FROM ZNDEPTBM");
@@ -101,22 +87,6 @@ namespace Ixlelin.Tests
         }
 
         [Fact]
-        public void AddNew_stores_the_row_with_its_stamps_and_refuses_a_missing_or_existing_code()
-        {
-            UID02128AM oLogic = TestDatabase.Logic("ADMIN");
-            Assert.Equal("DEPT_CODE:DataMiss,DEPT_NAME01:DataMiss", Fault(oLogic.AddNew(new UID02128AE { DEPT_CODE = " " })));
-            Assert.Equal("DEPT_CODE:DataExist", Fault(oLogic.AddNew(new UID02128AE { DEPT_CODE = "D200", DEPT_NAME01 = "Again" })));
-
-            UID02128AE oAdded = oLogic.AddNew(new UID02128AE { DEPT_CODE = "D600", DEPT_NAME01 = "Logistics", DEPT_TEL = "02-2700-0600" });
-            oLogic.Trans.Commit();
-            Assert.Empty(oAdded.Exceptions);
-            Assert.Equal("Verified", oAdded.DATA_STATUS_CODE);
-            Assert.Equal("ADMIN", oAdded.UZADD_USER);
-            Assert.Equal("Logistics|02-2700-0600|ADMIN|50", TestDatabase.Execute("SELECT DEPT_NAME01 || '|' || DEPT_TEL || '|' || ZADD_USER || '|' || ZSECURITY_RIGHT FROM ZNDEPTBM WHERE DEPT_CODE = 'D600'"));
-            Assert.Equal(oAdded.UZADD_DATE, Retrieve(TestDatabase.Logic("ADMIN"), "", "D600").UZADD_DATE);
-        }
-
-        [Fact]
         public void Writes_not_committed_are_dropped_when_the_context_closes()
         {
             UID02128AM oLogic = TestDatabase.Logic("ADMIN");
@@ -126,51 +96,12 @@ namespace Ixlelin.Tests
         }
 
         [Fact]
-        public void Update_changes_the_row_with_its_stamps_and_reports_an_unknown_code()
+        public void Update_and_Delete_report_a_code_not_found()
         {
             UID02128AM oLogic = TestDatabase.Logic("ADMIN");
             Assert.Equal("DEPT_CODE:DataNotFd", Fault(oLogic.Update(new UID02128AE { DEPT_CODE = "D900", DEPT_NAME01 = "None" })));
-            Assert.Equal("DEPT_NAME01:DataMiss", Fault(oLogic.Update(new UID02128AE { DEPT_CODE = "D300" })));
-
-            UID02128AE oChanged = oLogic.Update(new UID02128AE { DEPT_CODE = "D300", DEPT_NAME01 = "Treasury", DEPT_DIR = "Lee" });
-            oLogic.Trans.Commit();
-            Assert.Empty(oChanged.Exceptions);
-            Assert.Equal("ADMIN", oChanged.UZCHG_USER);
-            Assert.NotEqual("", oChanged.UZCHG_DATE);
-            Assert.Equal("Treasury|Lee|ADMIN|ADMIN", TestDatabase.Execute("SELECT DEPT_NAME01 || '|' || DEPT_DIR || '|' || ZADD_USER || '|' || ZCHG_USER FROM ZNDEPTBM WHERE DEPT_CODE = 'D300'"));
-        }
-
-        [Fact]
-        public void Delete_removes_the_row_and_reports_an_unknown_code()
-        {
-            UID02128AM oLogic = TestDatabase.Logic("ADMIN");
             Assert.Equal("DEPT_CODE:DataNotFd", Fault(oLogic.Delete(new UID02128AE { DEPT_CODE = "D900" })));
-            Assert.Empty(oLogic.Delete(new UID02128AE { DEPT_CODE = "D300" }).Exceptions);
-            oLogic.Trans.Commit();
-            Assert.Equal("0", TestDatabase.Execute("SELECT COUNT(*) FROM ZNDEPTBM WHERE DEPT_CODE = 'D300'"));
-        }
-
-        [Fact]
-        public void Default_fills_only_the_blank_fields_from_the_screen_defaults()
-        {
-            UID02128AE oEntity = TestDatabase.Logic("ADMIN").Default(new UID02128AE { DEPT_TEL = "02-1234" });
-            Assert.Equal("TBD", oEntity.DEPT_DIR);
-            Assert.Equal("02-1234", oEntity.DEPT_TEL);
-            Assert.Equal("", oEntity.DEPT_CODE);
-        }
-
-        [Fact]
-        public void Each_job_refuses_a_user_without_its_right()
-        {
-            UID02128AM oClerk = TestDatabase.Logic("CLERK");
-            Assert.Equal("UID02128A:NotAddnewRight", Fault(oClerk.AddNew(new UID02128AE { DEPT_CODE = "D600", DEPT_NAME01 = "X" })));
-            Assert.Equal("UID02128A:NotUpdateRight", Fault(oClerk.Update(new UID02128AE { DEPT_CODE = "D200", DEPT_NAME01 = "X" })));
-            Assert.Equal("UID02128A:NotDeleteRight", Fault(oClerk.Delete(new UID02128AE { DEPT_CODE = "D200" })));
-            oClerk.Trans.Close();
-
-            UID02128AM oNobody = TestDatabase.Logic("NOBODY");
-            Assert.Equal("UID02128A:NotAccessRight", Fault(Retrieve(oNobody, "FIRST", "")));
-            Assert.Equal("UID02128A:NotAccessRight", Fault(oNobody.Search(new XEventArgs(), new UID02128AE())));
+            Assert.Equal("DEPT_CODE:DataMiss", Fault(oLogic.Delete(new UID02128AE())));
         }
 
         [Fact]

@@ -39,6 +39,18 @@ namespace Ixlelin.Framework.Business
             }
         }
 
+        /// <summary>
+        /// The tests of a condition, such as the data permission's
+        /// </summary>
+        internal void AddCondition(Condition oCondition)
+        {
+            string cTests = oCondition.ToSql();
+            if (cTests != "")
+            {
+                _Where.Add("(" + cTests + ")");
+            }
+        }
+
         public void Make()
         {
             SQLStatement = "SELECT " + string.Join(", ", AttributeMappings.Select(o => Condition.Column(o.TableName + "." + o.ColumnName)))

@@ -549,6 +549,13 @@ namespace Ixlelin.UserPanel
             set { _WebOption.Text = value; }
         }
 
+        public WebCellsPanel ZZWebCellsPanel
+        {
+            get
+            {
+                return _WebCellsPanel;
+            }
+        }
         public WebPanels ZZPanels
         {
             get

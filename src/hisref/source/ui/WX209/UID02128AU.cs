@@ -105,7 +105,7 @@ namespace Ixlelin.UserPanel
                 _UID02128AV.ZZLookup = _UID02128AV.ZZPanels["UID02128A", "lookup"];
                 _UID02128AV.ZZWebOption = _UID02128AV.ZZPanels["UID02128A", "column"];
                 _UID02128AV.ZZEventStage = _UID02128AV.ZZPanels["UID02128A", "stage"];
-                oWebWxfPanel.VIEW_STATUS = _UID02128AV.ZZPanels.getVContexts("UID02128A", "view_status");
+                _UID02128AV.ZZWebCellsPanel.VIEW_STATUS = _UID02128AV.ZZPanels.getVContexts("UID02128A", "view_status");
                 loEntity.DEPT_CODE = _UID02128AV.ZZPanels["UID02128A", "XDEPT_CODE"];
             }
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE1 ");
