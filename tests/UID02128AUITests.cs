@@ -147,6 +147,18 @@ namespace Ixlelin.Tests
         }
 
         [Fact]
+        public void The_grid_shows_PageSize_rows_a_page_and_ActiveTab_brings_back_its_page()
+        {
+            TestDatabase.Execute("WITH RECURSIVE N(I) AS (SELECT 10 UNION ALL SELECT I + 1 FROM N WHERE I < 29) INSERT INTO ZNDEPTBM (DEPT_CODE, DEPT_NAME01) SELECT 'E' || I, 'Team ' || I FROM N");
+            oBrowser.Open("ZZLiveBlock=LB-ADMIN");
+            Assert.Equal(15, oBrowser.Grid().Length);
+            oBrowser.Press("RETRIEVE", "VIEW", "", "Wxf_PAGE=2");
+            Assert.Equal("E20", oBrowser.Grid()[0]);
+            oBrowser.Open("ZZLiveBlock=LB-ADMIN&ZZEventArgs=RETRIEVE:ACTIVETAB&ZZEventStatus=VIEW");
+            Assert.Equal(new[] { "E20", "E21", "E22", "E23", "E24", "E25", "E26", "E27", "E28", "E29" }, oBrowser.Grid());
+        }
+
+        [Fact]
         public void Runs_a_user_defined_action()
         {
             oBrowser.Open("ZZLiveBlock=LB-ADMIN&lnk_ZNDEPTBM_DEPT_CODE=D300");
