@@ -30,7 +30,15 @@ namespace Ixlelin.Framework.UI
 
         internal bool Editable(string cVIEW_STATUS_CODE)
         {
-            return ("," + STATUS_CODE + ",").Contains("," + cVIEW_STATUS_CODE + ",");
+            return Listed(STATUS_CODE, cVIEW_STATUS_CODE);
+        }
+
+        /// <summary>
+        /// True when the "," list of view statuses holds the one given
+        /// </summary>
+        internal static bool Listed(string cList, string cVIEW_STATUS_CODE)
+        {
+            return ("," + cList + ",").Contains("," + cVIEW_STATUS_CODE + ",");
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Ixlelin.Framework.UI
         internal void Render(HtmlTextWriter oWriter, string cVIEW_STATUS_CODE)
         {
             oWriter.Write("<table class=\"ZZToolbar\"><tr>");
-            foreach (VContexts oButton in Buttons.Where(o => ("," + o["VIEW_STATUS_CODE"] + ",").Contains("," + cVIEW_STATUS_CODE + ",")))
+            foreach (VContexts oButton in Buttons.Where(o => AComponent.Listed(o["VIEW_STATUS_CODE"], cVIEW_STATUS_CODE)))
             {
                 oWriter.Write("<td><button type=\"button\"" + AComponent.Attr("onclick", "return ZZPost('" + oButton["EVENT_ARGS"] + "', '" + oButton["EVENT_STATUS"] + "', '')")
                     + ">" + HttpUtility.HtmlEncode(oButton["CAPTION"]) + "</button></td>");

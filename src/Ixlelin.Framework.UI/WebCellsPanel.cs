@@ -121,7 +121,7 @@ namespace Ixlelin.Framework.UI
         /// </summary>
         internal void Render(HtmlTextWriter oWriter, string cVIEW_STATUS_CODE, ZZCaptions oCaptions)
         {
-            if (!IsRender || !("," + STATUS_CODE + ",").Contains("," + cVIEW_STATUS_CODE + ","))
+            if (!IsRender || !AComponent.Listed(STATUS_CODE, cVIEW_STATUS_CODE))
             {
                 return;
             }
