@@ -38,6 +38,7 @@ namespace Ixlelin.Tests
         [Fact]
         public void Search_lists_the_query_rows_that_every_clause_matches_with_their_keys()
         {
+            TestDatabase.Execute("WITH RECURSIVE N(I) AS (SELECT 10 UNION ALL SELECT I + 1 FROM N WHERE I < 29) INSERT INTO ZNDEPTBM (DEPT_CODE, DEPT_NAME01) SELECT 'E' || I, 'Team ' || I FROM N");
             XEventArgs oArgs = new XEventArgs();
             oArgs.Top = 10;
             oArgs.Data["T1"] = "ZNDEPTBM.DEPT_NAME01";
@@ -54,6 +55,7 @@ namespace Ixlelin.Tests
             oArgs.Data["V2"] = "desk";
             oRows = oLogic.Search(oArgs, new UID02128AE()).Wxf.Table;
             Assert.Equal("D400", Assert.Single(oRows.Rows.Cast<DataRow>())["DEPT_CODE"]);
+            Assert.Equal(12, oLogic.Search(new XEventArgs { Top = 11 }, new UID02128AE()).Wxf.Table.Rows.Count);
             oLogic.Trans.Close();
 
             Assert.Equal("UID02128A:NotAccessRight", Fault(TestDatabase.Logic("NOBODY").Search(oArgs, new UID02128AE())));

@@ -99,6 +99,16 @@ namespace Ixlelin.Tests
         }
 
         [Fact]
+        public void Shows_a_database_error_and_stays_in_the_addition()
+        {
+            TestDatabase.Execute("CREATE TRIGGER FAIL_INSERT BEFORE INSERT ON ZNDEPTBM BEGIN SELECT RAISE(ABORT, 'database is full'); END");
+            oBrowser.Open("ZZLiveBlock=LB-ADMIN");
+            oBrowser.Press("DEFAULT", "ADDNEW");
+            Assert.Matches("class=\"ZZException\">事業部主檔: [^<]*database is full", oBrowser.Press("SAVE", "VIEW", "", DEPT_CODE + "=D600", DEPT_NAME01 + "=Logistics"));
+            Assert.Equal("ADDNEW", oBrowser["ZZVIEW_STATUS_CODE"]);
+        }
+
+        [Fact]
         public void Edits_and_saves_a_department()
         {
             oBrowser.Open("ZZLiveBlock=LB-ADMIN");
@@ -144,6 +154,11 @@ namespace Ixlelin.Tests
             Assert.Equal("D300", oBrowser[DEPT_CODE]);
             Assert.Equal("wang", oBrowser["Txt_Quick_Data"]);
             Assert.Equal(new[] { "D300" }, oBrowser.Grid());
+
+            oBrowser.Open("ZZLiveBlock=LB-ADMIN&ZZEventArgs=RETRIEVE:LOOKUP&ZZEventStatus=VIEW&Txt_Quick_Data=D400");
+            oBrowser.Open("ZZLiveBlock=LB-ADMIN&ZZEventArgs=RETRIEVE:ACTIVETAB&ZZEventStatus=VIEW");
+            oBrowser.Press("RETRIEVE:LOOKUP", "VIEW", "", "Txt_Quick_Data=Finance");
+            Assert.Equal("D300", oBrowser[DEPT_CODE]);
         }
 
         [Fact]
@@ -159,9 +174,10 @@ namespace Ixlelin.Tests
         }
 
         [Fact]
-        public void Runs_a_user_defined_action()
+        public void Shows_the_function_and_print_buttons_and_runs_a_user_defined_action()
         {
-            oBrowser.Open("ZZLiveBlock=LB-ADMIN&lnk_ZNDEPTBM_DEPT_CODE=D300");
+            TestDatabase.Execute("INSERT INTO ZZBTNS VALUES ('ADVANCE', 1, 'PRINT', 'Print', 'PRINT:A4', 'VIEW', 'VIEW', ''), ('UID02128A_FUNS', 1, 'FUNS', 'Copy', 'COPY', 'VIEW', 'VIEW', '')");
+            Assert.Matches(">Delete<.*>Copy<.*>Print<", oBrowser.Open("ZZLiveBlock=LB-ADMIN&lnk_ZNDEPTBM_DEPT_CODE=D300"));
             string cHtml = oBrowser.Press("PRINT:A4", "VIEW");
             Assert.Equal("D300", oBrowser[DEPT_CODE]);
             Assert.DoesNotContain("ZZException", cHtml);

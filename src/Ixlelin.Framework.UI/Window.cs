@@ -16,7 +16,7 @@ namespace Ixlelin.Framework.UI
         private WebLookup _Lookup = new WebLookup();
         private XForm _Form = new XForm();
         private WebCellsPanel _Grid;
-        private WebBTNS _ToolBar = new WebBTNS();
+        private List<WebBTNS> _ToolBars = new List<WebBTNS>();
 
         public StreamContext Trans { get; set; }
         public string ZZLiveBlock { get; set; } = "";
@@ -51,7 +51,7 @@ namespace Ixlelin.Framework.UI
 
         public void AddToolBar(WebBTNS oToolBar)
         {
-            _ToolBar = oToolBar;
+            _ToolBars.Add(oToolBar);
         }
 
         /// <summary>
@@ -88,7 +88,10 @@ namespace Ixlelin.Framework.UI
                 objTextWriter.Write("<input type=\"hidden\"" + AComponent.Attr("name", cName) + AComponent.Attr("value", cValue) + ">");
             }
             objTextWriter.Write("<div class=\"ZZTab\"><a href=\"#\" onclick=\"return ZZPost('RETRIEVE:ACTIVETAB', 'VIEW', '')\">" + cTitle + "</a></div>");
-            _ToolBar.Render(objTextWriter, cStatus);
+            foreach (WebBTNS oToolBar in _ToolBars)
+            {
+                oToolBar.Render(objTextWriter, cStatus);
+            }
             foreach (LogisticException oException in Exceptions)
             {
                 objTextWriter.Write("<p class=\"ZZException\">" + HttpUtility.HtmlEncode(oCaptions.Caption(UID_CODE, "lbl_" + oException.Name) + ": " + oException.Logistic) + "</p>");

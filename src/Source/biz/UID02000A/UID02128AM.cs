@@ -92,7 +92,7 @@ public class UID02128AM : BLogic {
 		_ZZQLite.Make();
 		QueryRows _QueryRow = new QueryRows(Trans);
 		_QueryRow.CommandText = _ZZQLite.SQLStatement;
-		_QueryRow.Top = 10;
+		_QueryRow.Top = _SQLStatement.Restrict;
 		_QueryRow.Open();
 		Wxf _Wxf = new Wxf();
 		_Wxf.XDeclareStart();

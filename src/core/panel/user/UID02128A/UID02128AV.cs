@@ -471,6 +471,8 @@ namespace Ixlelin.UserPanel
             oZZBTNS_PRINT.DATA_STATUS_CODE = _UID02128AEntity.DATA_STATUS_CODE;
             oZZBTNS_PRINT.Process();
             oWindow.AddToolBar(objWebBTNS);
+            oWindow.AddToolBar(oZZBTNS_FUN.XWebBTNS);
+            oWindow.AddToolBar(oZZBTNS_PRINT.XWebBTNS);
 
 			this.objZNDEPTBM_USTAGE_CODE.Text = ZZVIEW_STAGEU_CODE;
             

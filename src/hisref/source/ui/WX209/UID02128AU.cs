@@ -87,7 +87,7 @@ namespace Ixlelin.UserPanel
                     _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "DEPT_CODE";
 
                     _UID02128AV.ZZPanels["UID02128A", "lookup"] = _UID02128AV.ZZLookup;
-                    _UID02128AV.ZZPanels["UID02128A", "column"] = _UID02128AV.ZZLookup;
+                    _UID02128AV.ZZPanels["UID02128A", "column"] = _UID02128AV.ZZWebOption;
                 }
             }
             else if (cDefined_Code == "PICKUP")
@@ -293,6 +293,8 @@ namespace Ixlelin.UserPanel
             }
             catch (Exception ex)
             {
+                _UID02128AV.Exceptions.Add(new LogisticException("UID02128A", ex.Message, ""));
+
                 ZZTrace.Error(ZFILE_NAME, ex);
 
                 try
