@@ -51,7 +51,7 @@ namespace Ixlelin.UserPanel
         public override void OnRetrieve(string cDefined_Code)
         {
             _XEventArgs.UDEF_CODE = cDefined_Code;
-            UID02128AE loEntity = _UID02128AV.Entity as UID02128AE;
+            UID02128AE loEntity = _UID02128AV.Entity;
 
             if (cDefined_Code == "LOOKUP")
             {
@@ -146,8 +146,8 @@ namespace Ixlelin.UserPanel
         /// </summary>
         public override void OnDefault()
         {
-            UID02128AE loEntity = _UID02128AV.Entity as UID02128AE;
-            UID02128AE loResults = (UID02128AE)_UID02128AM.Default(loEntity);
+            UID02128AE loEntity = _UID02128AV.Entity;
+            UID02128AE loResults = _UID02128AM.Default(loEntity);
 
             if (loResults.Exceptions.Count == 0)
             {
@@ -166,8 +166,8 @@ namespace Ixlelin.UserPanel
         /// </summary>
         public override void OnUpdate()
         {
-            UID02128AE loEntity = _UID02128AV.Entity as UID02128AE;
-            UID02128AE loResults = (UID02128AE)_UID02128AM.Update(loEntity);
+            UID02128AE loEntity = _UID02128AV.Entity;
+            UID02128AE loResults = _UID02128AM.Update(loEntity);
 
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + loResults.DATA_STATUS_CODE);
 
@@ -194,7 +194,7 @@ namespace Ixlelin.UserPanel
         /// </summary>
         public override void OnAddNew()
         {
-            UID02128AE loEntity = _UID02128AV.Entity as UID02128AE;
+            UID02128AE loEntity = _UID02128AV.Entity;
             UID02128AE loResults = _UID02128AM.AddNew(loEntity);
 
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + loResults.DATA_STATUS_CODE);
@@ -222,8 +222,8 @@ namespace Ixlelin.UserPanel
         /// </summary>
         public override void OnDelete()
         {
-            UID02128AE loEntity = _UID02128AV.Entity as UID02128AE;
-            UID02128AE loResults = (UID02128AE)_UID02128AM.Delete(loEntity);
+            UID02128AE loEntity = _UID02128AV.Entity;
+            UID02128AE loResults = _UID02128AM.Delete(loEntity);
 
             if (loResults.Exceptions.Count == 0)
             {
@@ -247,7 +247,7 @@ namespace Ixlelin.UserPanel
             _XEventArgs.STATUS_CODE = _UID02128AV.ZZVIEW_STATUS_CODE;
             _XEventArgs.Sender = "UID02128A";
 
-            UID02128AE loEntity = _UID02128AV.Entity as UID02128AE;
+            UID02128AE loEntity = _UID02128AV.Entity;
             UID02128AE loResults = _UID02128AM.UserDefine(_XEventArgs, loEntity);
             
             if (loResults.Exceptions.Count == 0)
@@ -315,7 +315,6 @@ namespace Ixlelin.UserPanel
         {
             _UID02128AV.OnInit(objHttpContext);
 
-            this.DbName = _UID02128AV.DbName;
             this.DbName = _UID02128AV.DbName;
             this.ZZEventArgs = _UID02128AV.ZZEventArgs;
             this.ZZVIEW_STATUS_CODE = _UID02128AV.ZZVIEW_STATUS_CODE;
