@@ -97,8 +97,7 @@ public class UID02128AM : BLogic {
 		Wxf _Wxf = new Wxf();
 		_Wxf.XDeclareStart();
 		foreach (AttributeMapping oAttribute in _ZZQLite.AttributeMappings) {
-			var obj = oAttribute;
-			_Wxf.XDeclare(obj);
+			_Wxf.XDeclare(oAttribute);
 		}
 		_Wxf.XDeclareFinal();
 		ZZCOLUMN _ZZCOLUMN = new ZZCOLUMN();
@@ -111,13 +110,12 @@ public class UID02128AM : BLogic {
 			_Wxf.AddNew();
 			lc = 0;
 			foreach (var oAttribute in _ZZQLite.AttributeMappings) {
-				var obj = oAttribute;
 				_obj = _QueryRow[lc];
-				_Wxf[obj.Name] = _obj;
-				_ZZCOLUMN.getDefault(obj.TableName, obj.ColumnName);
+				_Wxf[oAttribute.Name] = _obj;
+				_ZZCOLUMN.getDefault(oAttribute.TableName, oAttribute.ColumnName);
 				if (_ZZCOLUMN.PK_COLUMN_BIT) {
 					if (pk_data != "") { pk_data += "|"; }
-					pk_data += ZZGeneral.Base64Encoder(obj.ColumnName + "=" + _obj) ;
+					pk_data += ZZGeneral.Base64Encoder(oAttribute.ColumnName + "=" + _obj) ;
 				}
 				lc++;
 			}
@@ -198,7 +196,7 @@ public class UID02128AM : BLogic {
 		else if (_Result.Count == 0) { if (objEventArgs.UDEF_CODE == "CANCEL") { _Entity.DATA_STATUS_CODE = "Verified"; } }
 		else {
 			ZNDEPTBMEntity oZNDEPTBM = _Result[0];
-			Dot.StreamObject.ZZTrace.IXLELIN_DEBUG_LOG = true;
+			ZZTrace.IXLELIN_DEBUG_LOG = true;
 			_Entity.DEPT_CODE = oZNDEPTBM.DEPT_CODE;
 			_Entity.DEPT_NAME01 = oZNDEPTBM.DEPT_NAME01;
 			_Entity.DEPT_DIR = oZNDEPTBM.DEPT_DIR;
@@ -277,7 +275,7 @@ public class UID02128AM : BLogic {
 		}
 		_Entity = this.Verify(_Entity);
 		if (_Entity.Exceptions.Count > 0) { return _Entity; }
-		objRetrieveEntity = new CriteriaRetrieve(typeof(Ixlelin.Entity.ZNDEPTBMEntity));
+		objRetrieveEntity = new CriteriaRetrieve(typeof(ZNDEPTBMEntity));
 		objCondition = objRetrieveEntity.NewCondition();
 		objCondition.Equals("DEPT_CODE", _Entity.DEPT_CODE);
 		_DataPermission.UpdateCondition(objCondition);
@@ -322,7 +320,7 @@ public class UID02128AM : BLogic {
 			_Entity.Exceptions.Add(new LogisticException("DEPT_CODE", "DataMiss", ""));
 			return _Entity;
 		}
-		objRetrieveEntity = new CriteriaRetrieve(typeof(Ixlelin.Entity.ZNDEPTBMEntity));
+		objRetrieveEntity = new CriteriaRetrieve(typeof(ZNDEPTBMEntity));
 		objCondition = objRetrieveEntity.NewCondition();
 		objCondition.Equals("DEPT_CODE", _Entity.DEPT_CODE);
 		_DataPermission.DeleteCondition(objCondition);
